@@ -10,6 +10,7 @@ namespace MuSuite.Launcher;
 public partial class App : Application
 {
     public static readonly string RutaRegistro = Path.Combine(AppContext.BaseDirectory, "launcher.log");
+    public const string Juego = "main.exe";
 
     protected override void OnStartup(StartupEventArgs e)
     {
