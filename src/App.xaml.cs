@@ -45,12 +45,12 @@ public partial class App : Application
 
     public static void Registrar(string contexto, Exception? ex)
     {
-        // Only IOException is swallowed, so a failed log write never hides the original error.
+        // Only IOException and a denied write are swallowed, so a failed log write never hides the original error.
         try
         {
             File.AppendAllText(RutaRegistro, $"{DateTime.Now:yyyy-MM-dd HH:mm:ss} {contexto}: {ex}{Environment.NewLine}");
         }
-        catch (IOException)
+        catch (Exception error) when (error is IOException or UnauthorizedAccessException)
         {
         }
     }
